@@ -57,11 +57,11 @@ namespace FileWatcher
                 // now redirect output so that we can see what's printed
                 m_LogStream = new EventRaisingStreamWriter( m_MemoryStream );
                 m_LogStream.StringWritten += script_StringWritten;
-                pyEngine.Runtime.IO.SetOutput( m_MemoryStream, m_LogStream );
+                pyEngine.Runtime.IO.SetOutput( m_LogStream.EventStream, m_LogStream );
 
                 m_ErrorStream = new EventRaisingStreamWriter( m_MemoryStream );
                 m_ErrorStream.StringWritten += script_ErrorStringWritten;
-                pyEngine.Runtime.IO.SetErrorOutput( m_MemoryStream, m_ErrorStream );
+                pyEngine.Runtime.IO.SetErrorOutput( m_ErrorStream.EventStream, m_ErrorStream );
             }
 
             foldersListBox.DataSource = m_FolderList;
@@ -188,8 +188,8 @@ namespace FileWatcher
                 foldersListBox.SelectionMode = SelectionMode.None;
                 foreach( string str in value )
                     m_FolderList.Add( str );
-                foldersListBox.DataSource = m_FolderList;
                 foldersListBox.SelectionMode = SelectionMode.MultiExtended;
+                foldersListBox.DataSource = m_FolderList;
             }
         }
 
@@ -309,8 +309,8 @@ namespace FileWatcher
 
             m_FolderList.Add( path );
 
-            foldersListBox.DataSource = m_FolderList;
             foldersListBox.SelectionMode = SelectionMode.MultiExtended;
+            foldersListBox.DataSource = m_FolderList;
         }
 
         public void RemoveWatchPath( string path )
@@ -321,8 +321,8 @@ namespace FileWatcher
 
             m_FolderList.Remove( path );
 
-            foldersListBox.DataSource = m_FolderList;
             foldersListBox.SelectionMode = SelectionMode.MultiExtended;
+            foldersListBox.DataSource = m_FolderList;
         }
 
         private void toolStripButton5_Click_1( object sender, EventArgs e )
@@ -686,13 +686,13 @@ namespace FileWatcher
         {
             if( enabled )
             {
-                scriptMonitorButton.Image = FileWatcher.Properties.Resources.drop_box;
+                scriptMonitorButton.Image = global::FileWatcher.Properties.Resources.drop_box;
                 scriptMonitorButton.Enabled = true;
                 scriptMonitorButton.ToolTipText = "Script updated, press to reload it";
             }
             else
             {
-                scriptMonitorButton.Image = FileWatcher.Properties.Resources.block;
+                scriptMonitorButton.Image = global::FileWatcher.Properties.Resources.block;
                 scriptMonitorButton.Enabled = false;
                 scriptMonitorButton.ToolTipText = "Script Monitor (when script is updated check here to reload script)";
             }

@@ -198,9 +198,9 @@ namespace FileWatcher
 		
 		private void StartWatcher()
 		{
-            // Any text containing a backslash is accepted as a path. If the folder does not exist,
-            // setting Path throws.
-            int pos = tbPathToWatch.Text.LastIndexOf('\\');
+            // Any text containing the platform's directory separator (the backslash on Windows) is
+            // accepted as a path. If the folder does not exist, setting Path throws.
+            int pos = tbPathToWatch.Text.LastIndexOf(Path.DirectorySeparatorChar);
 			if (pos != -1)
 			{
 				PathToWatch = tbPathToWatch.Text;
@@ -212,7 +212,7 @@ namespace FileWatcher
 			}
 			else
 			{
-				// Without a backslash, watching is turned off. The Start button stays disabled
+				// Without a separator, watching is turned off. The Start button stays disabled
 				// anyway, so a restart is needed to try again.
 				PathToWatch = "";
 				MyWatcher.EnableRaisingEvents = false;

@@ -278,9 +278,7 @@ namespace FileWatcher
 		private void button2_Click(object sender, System.EventArgs e)
 		{
 			notifyIcon1.Visible = true;
-			// ActiveForm is hidden rather than this form, which only works while the manager
-			// window has focus.
-			System.Windows.Forms.Form.ActiveForm.Hide();
+			this.Hide();
 		}
 
 
@@ -366,6 +364,8 @@ namespace FileWatcher
 				catch (System.Exception exc)
 				{
 					logEntry(string.Format("Error: {0}\n\nReceipt ID: {1}", exc.ToString(), xmlDoc));
+					// The status keeps showing the error.
+					return;
 				}
 			}
 			label1.Text = string.Format("Archived " + e.FullPath + "\nIdle - watching " + watchPath);
@@ -451,7 +451,7 @@ namespace FileWatcher
 			catch (System.Exception exc)
 			{
 				//  Assume that the file name is the same as the documentID
-				xmlDoc = file.Substring( file.LastIndexOf("\\") + 1 , file.Length - 5 - file.LastIndexOf("\\"));
+				xmlDoc = file.Substring( file.LastIndexOf(Path.DirectorySeparatorChar) + 1 , file.Length - 5 - file.LastIndexOf(Path.DirectorySeparatorChar));
 				logEntry(string.Format("Error: {0}\n\nReceipt ID: {1}", exc.ToString(), xmlDoc));
 			}
 			finally
@@ -550,7 +550,7 @@ namespace FileWatcher
 		private void loadRegistry()
 		{
 			RegistryKey fwKey = Registry.LocalMachine;
-			fwKey = fwKey.OpenSubKey("SOFTWARE\\Contoso Credit\\FileWatcher");
+			fwKey = fwKey.OpenSubKey("SOFTWARE\\Contoso Credit\\FileWatcher", true);
 			if (fwKey == null) 
 				fwKey = Registry.LocalMachine.CreateSubKey("SOFTWARE\\Contoso Credit\\FileWatcher");
 			// A missing value is written back with its default, so the key always lists every
