@@ -323,6 +323,8 @@ namespace FileWatcher
 
             foldersListBox.SelectionMode = SelectionMode.MultiExtended;
             foldersListBox.DataSource = m_FolderList;
+            // Binding selects the first folder, which the remove loop would then take as selected.
+            foldersListBox.ClearSelected();
         }
 
         private void toolStripButton5_Click_1( object sender, EventArgs e )

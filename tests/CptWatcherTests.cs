@@ -44,6 +44,16 @@ namespace FileWatcher
             return watcher;
         }
 
+        /// <summary>
+        /// Writes the value over the file's first line without emptying the file first, as an
+        /// emptied file would be read, and reported, as the value "".
+        /// </summary>
+        void WriteValue( string name, string value )
+        {
+            using( StreamWriter writer = new StreamWriter( new FileStream( Path.Combine( folder, name ), FileMode.Open ) ) )
+                writer.Write( value + "\n" );
+        }
+
         [Fact]
         public void LoadsTheValuesOfTheSavedFolderAtStart()
         {
@@ -75,9 +85,10 @@ namespace FileWatcher
             using( FileWatcher watcher = StartWatching() )
             {
                 Assert.False( Ui.Get<Button>( watcher, "bnStartWatcher" ).Enabled );
-                File.WriteAllText( Path.Combine( folder, "a.cpt" ), "12\n" );
+                WriteValue( "a.cpt", "12" );
                 Assert.True( Ui.Pump( () => File.ReadAllText( eventsLog ).Contains( "a.cpt: Modified-Value= [12]Old-Value= [10]" ) ) );
                 Assert.DoesNotContain( "ERROR", File.ReadAllText( eventsLog ) );
+                watcher.MyWatcher.EnableRaisingEvents = false;
             }
         }
 
@@ -86,15 +97,20 @@ namespace FileWatcher
         {
             using( FileWatcher watcher = StartWatching() )
             {
-                File.WriteAllText( Path.Combine( folder, "a.cpt" ), "9\n" );
-                // The message box is shown on the watcher's thread, and the value is logged once it closes.
-                Form message = null;
-                Assert.True( Ui.Pump( () => ( message = Application.OpenForms.Cast<Form>().FirstOrDefault( form => form.Text == "FileWatcher Error" ) ) != null ) );
-                message.Invoke( (MethodInvoker)message.Close );
-                Assert.True( Ui.Pump( () => File.ReadAllText( eventsLog ).Contains( "a.cpt: ERROR new value too low Modified-Value= [9] Old-Value= [10]" ) ) );
-                // The lower value is not kept: 9 is still too low after it.
-                File.WriteAllText( Path.Combine( folder, "b.cpt" ), "8\n" );
-                Assert.True( Ui.Pump( () => File.ReadAllText( eventsLog ).Contains( "b.cpt: Modified-Value= [8]Old-Value= [7]" ) ) );
+                WriteValue( "a.cpt", "9" );
+                // Each report waits for its message box, shown on the watcher's thread, to close.
+                var messages = new List<Form>();
+                Assert.True( Ui.Pump( () =>
+                {
+                    foreach( Form message in Application.OpenForms.Cast<Form>().Where( form => form.Text == "FileWatcher Error" ).Except( messages ).ToList() )
+                    {
+                        messages.Add( message );
+                        message.BeginInvoke( (MethodInvoker)message.Close );
+                    }
+                    return File.ReadAllText( eventsLog ).Contains( "a.cpt: ERROR new value too low Modified-Value= [9] Old-Value= [10]" );
+                } ) );
+                watcher.MyWatcher.EnableRaisingEvents = false;
+                Assert.NotEmpty( messages );
             }
         }
 

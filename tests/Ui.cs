@@ -36,7 +36,7 @@ namespace FileWatcher
         }
 
         /// <summary>
-        /// Runs act, on its own thread, on the next modal window (dialog or message box) that opens.
+        /// Runs act on the next modal window (dialog or message box) that opens on this thread.
         /// </summary>
         public static void OnDialog( Action<Form> act )
         {
@@ -44,11 +44,11 @@ namespace FileWatcher
             timer.Interval = 200;
             timer.Tick += delegate
             {
-                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault( form => form.Modal && form.Visible );
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault( form => form.Modal && form.Visible && !form.InvokeRequired );
                 if( dialog != null )
                 {
                     timer.Dispose();
-                    dialog.Invoke( (MethodInvoker)delegate { act( dialog ); } );
+                    act( dialog );
                 }
             };
             timer.Start();
