@@ -123,6 +123,7 @@ namespace FileWatcher
             this.FileExtensionsToolBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.FileExtensionsToolBox.Name = "FileExtensionsToolBox";
             this.FileExtensionsToolBox.Size = new System.Drawing.Size( 100, 25 );
+            this.FileExtensionsToolBox.TextBox.MinimumSize = new System.Drawing.Size( 100, 0 );
             this.FileExtensionsToolBox.ToolTipText = "*.mp *.wav *.flac";
             this.FileExtensionsToolBox.TextChanged += new System.EventHandler( this.FileExtensionsToolBox_TextChanged );
             // 
@@ -136,6 +137,7 @@ namespace FileWatcher
             this.scriptPathTextBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.scriptPathTextBox.Name = "scriptPathTextBox";
             this.scriptPathTextBox.Size = new System.Drawing.Size( 125, 25 );
+            this.scriptPathTextBox.TextBox.MinimumSize = new System.Drawing.Size( 125, 0 );
             this.scriptPathTextBox.ToolTipText = "Script path";
             this.scriptPathTextBox.TextChanged += new System.EventHandler( this.scriptPathTextBox_TextChanged );
             // 
