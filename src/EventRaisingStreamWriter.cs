@@ -19,11 +19,6 @@ namespace FileWatcher
             EventStream = new WriterStream( this );
         }
 
-        public override void Write( char value )
-        {
-            Write( value.ToString() );
-        }
-
         public override void Write( char[] buffer, int index, int count )
         {
             Write( new string( buffer, index, count ) );

@@ -206,20 +206,17 @@ namespace FileWatcher
         {
             TimerPlus timer = Ui.Get<TimerPlus>( group, "m_Timer" );
             WatchFolder( "3s" );
-            group.Settings.restartDelayCB.Checked = true;
-            Touch( "a.txt" );
-            Ui.Wait( 1500 );
-            Touch( "b.txt" );
-            Ui.Wait( 300 );
-            Assert.InRange( timer.TimeRemaining.TotalMilliseconds, 2000, 3000 );
-            Assert.True( Ui.Pump( () => Runs == 1 ) );
-            group.Settings.restartDelayCB.Checked = false;
-            Touch( "c.txt" );
-            Ui.Wait( 1500 );
-            Touch( "d.txt" );
-            Ui.Wait( 300 );
-            Assert.InRange( timer.TimeRemaining.TotalMilliseconds, 0, 1500 );
-            Assert.True( Ui.Pump( () => Runs == 2 ) );
+            foreach( bool restart in new[] { true, false } )
+            {
+                group.Settings.restartDelayCB.Checked = restart;
+                int runs = Runs;
+                Touch( "a.txt" );
+                Ui.Wait( 1500 );
+                Touch( "b.txt" );
+                Ui.Wait( 300 );
+                Assert.InRange( timer.TimeRemaining.TotalMilliseconds, restart ? 2000 : 0, restart ? 3000 : 1500 );
+                Assert.True( Ui.Pump( () => Runs == runs + 1 ) );
+            }
         }
 
         [Fact]
