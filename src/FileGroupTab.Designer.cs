@@ -190,6 +190,7 @@ namespace FileWatcher
                     m_FolderList.Add( str );
                 foldersListBox.SelectionMode = SelectionMode.MultiExtended;
                 foldersListBox.DataSource = m_FolderList;
+                foldersListBox.ClearSelected();
             }
         }
 
@@ -311,6 +312,7 @@ namespace FileWatcher
 
             foldersListBox.SelectionMode = SelectionMode.MultiExtended;
             foldersListBox.DataSource = m_FolderList;
+            foldersListBox.ClearSelected();
         }
 
         public void RemoveWatchPath( string path )
@@ -560,7 +562,7 @@ namespace FileWatcher
             m_TickCounter.Stop();
             m_TickCounter.Enabled = false;
 
-            Form1.Instance.notifyIcon1.ShowBalloonTip( 1000, "Script Running", "Running '" + ScriptPath + "'", System.Windows.Forms.ToolTipIcon.Info );
+            Form1.Instance.BeginInvoke( (MethodInvoker)( () => Form1.Instance.notifyIcon1.ShowBalloonTip( 1000, "Script Running", "Running '" + ScriptPath + "'", System.Windows.Forms.ToolTipIcon.Info ) ) );
 
             var runImport = pyScope.GetVariable<Func<List<string>, bool>>( "process_updated_files" );
 
@@ -570,12 +572,12 @@ namespace FileWatcher
                 runImport( m_UpdatedFiles );
                 m_UpdatedFiles.Clear();
                 Logger.Log( "Just finished running '" + ScriptPath + "'" );
-                Form1.Instance.notifyIcon1.ShowBalloonTip( 500, "Script Ran", "Finished running '" + ScriptPath + "'", System.Windows.Forms.ToolTipIcon.Info );
+                Form1.Instance.BeginInvoke( (MethodInvoker)( () => Form1.Instance.notifyIcon1.ShowBalloonTip( 500, "Script Ran", "Finished running '" + ScriptPath + "'", System.Windows.Forms.ToolTipIcon.Info ) ) );
             }
             catch( Exception exc )
             {
                 Logger.LogError( "'" + ScriptPath + "' finished running with errors" );
-                Form1.Instance.notifyIcon1.ShowBalloonTip( 500, "Script Error", "'" + ScriptPath + "' finished running with errors", System.Windows.Forms.ToolTipIcon.Error );
+                Form1.Instance.BeginInvoke( (MethodInvoker)( () => Form1.Instance.notifyIcon1.ShowBalloonTip( 500, "Script Error", "'" + ScriptPath + "' finished running with errors", System.Windows.Forms.ToolTipIcon.Error ) ) );
                 if( exc is IronPython.Runtime.Exceptions.ImportException )
                     Logger.Log( "Import exception in '" + ScriptPath + "':" + exc.Message + Environment.NewLine + exc.StackTrace + Environment.NewLine + exc.TargetSite );
                 else if( exc is MissingMemberException )

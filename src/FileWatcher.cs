@@ -124,7 +124,7 @@ namespace FileWatcher
 
             tbPathToWatch.Text = PathToWatch;
             // Values are loaded from the folder saved at the last run, before the user can change
-            // it. Pressing Start on another folder keeps these names and values.
+            // it. Pressing Start reads them again from the folder it watches.
             if (DirectoryExist(PathToWatch))
             {
                 // Directory.GetFiles already returns full paths, so Path.Combine returns the file
@@ -207,6 +207,11 @@ namespace FileWatcher
 				MyWatcher.Path = PathToWatch;
 				MyWatcher.IncludeSubdirectories = false;
 				MyWatcher.Filter = "*.cpt";
+				SharedValues.Clear();
+				foreach (string file in Directory.GetFiles(PathToWatch, "*.cpt"))
+				{
+					SharedValues.Add(Path.GetFileName(file), ReadFileValue(file));
+				}
 				MyWatcher.EnableRaisingEvents = true;
 				WriteEvent("FileWatcherFile is: " + tbPathToWatch.Text);				
 			}

@@ -97,6 +97,7 @@ namespace FileWatcher
         private void Form1_FormClosing( object sender, FormClosingEventArgs e )
         {
             AutoSave();
+            notifyIcon1.Visible = false;
         }
 
         protected override void Dispose( bool disposing )

@@ -310,6 +310,7 @@ namespace FileWatcher
 				xmlAccount = "";
 				xmlDate = "";
 				xmlDoc = "";
+				xmlDocType = "";
 				xmlSeq = "";
 
 				//  Give the OS a chance to finish the filesystem operation so we can access it.

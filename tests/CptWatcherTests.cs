@@ -40,6 +40,7 @@ namespace FileWatcher
         {
             FileWatcher watcher = new FileWatcher();
             watcher.Show();
+            Ui.Get<TextBox>( watcher, "tbPathToWatch" ).Text = folder;
             Ui.Get<Button>( watcher, "bnStartWatcher" ).PerformClick();
             return watcher;
         }
@@ -82,6 +83,10 @@ namespace FileWatcher
         [Fact]
         public void StartRecordsAHigherValue()
         {
+            // Start compares with the watched folder's values, not with those of the saved folder.
+            string saved = Ui.NewFolder();
+            File.WriteAllText( Path.Combine( saved, "a.cpt" ), "20\n" );
+            SaveConfig( saved );
             using( FileWatcher watcher = StartWatching() )
             {
                 Assert.False( Ui.Get<Button>( watcher, "bnStartWatcher" ).Enabled );

@@ -84,6 +84,9 @@ namespace FileWatcher
                 Item( "toolStripButton5" ).PerformClick();
             }
             Assert.Equal( new[] { folder, other }, group.Directories );
+            // Nothing is selected after +, so x removes nothing.
+            Item( "toolStripButton6" ).PerformClick();
+            Assert.Equal( new[] { folder, other }, group.Directories );
             Ui.Get<ListBox>( group, "foldersListBox" ).SetSelected( 0, true );
             Item( "toolStripButton6" ).PerformClick();
             Assert.Equal( new[] { other }, group.Directories );
@@ -154,7 +157,9 @@ namespace FileWatcher
             Assert.True( Ui.Pump( () => Item( "delayCountDownLabel" ).Text == "1s" ) );
             RichTextBox output = Ui.Get<RichTextBox>( group, "richTextBox1" );
             Assert.True( Ui.Pump( () => Runs == 1 ) );
-            Ui.Wait( 500 );
+            // The tip shows on the main window's thread, and closes by itself.
+            Assert.True( Ui.Pump( () => Application.OpenForms.Cast<Form>().Any( tip => tip.Text.StartsWith( "Finished running" ) ) ) );
+            Assert.True( Ui.Pump( () => !Application.OpenForms.Cast<Form>().Any( tip => tip.Text.StartsWith( "Finished running" ) ) ) );
             Assert.Contains( "changed " + Path.Combine( folder, "a.txt" ) + "\n", output.Text );
             Assert.Contains( "changed " + Path.Combine( folder, "b.txt" ) + "\n", output.Text );
             Assert.DoesNotContain( "c.log", output.Text );
@@ -227,11 +232,13 @@ namespace FileWatcher
             Preferences.Instance.defaultEditorTextBox.Text = "/usr/bin/editor";
             Preferences.Instance.backupEditorTextBox.Text = "/bin/nano";
             form.Close();
+            Assert.False( form.notifyIcon1.Visible );
             Preferences.Instance.defaultEditorTextBox.Text = "";
             using( Form1 again = new Form1() )
             {
                 FileGroupTab restored = Group( again );
                 Assert.Equal( new[] { folder }, restored.Directories );
+                Assert.Empty( Ui.Get<ListBox>( restored, "foldersListBox" ).SelectedItems );
                 Assert.Equal( "*.txt *.log", restored.ExtensionString );
                 Assert.Equal( "1m 30s", restored.Delay );
                 Assert.Equal( Path.Combine( scripts, "good.py" ), restored.ScriptPath );

@@ -49,12 +49,12 @@ namespace FileWatcher
                 return (string)key.GetValue( name );
         }
 
-        void Drop( string docId, string teller = "T1", string account = "A9", string folder = null )
+        void Drop( string docId, string teller = "T1", string account = "A9", string folder = null, bool typed = true )
         {
             folder = folder ?? watch;
             File.WriteAllText( folder + docId + ".pdf", "%PDF" );
             File.WriteAllText( folder + docId + ".xml", "<Receipt><DOCID>" + docId + "</DOCID><TELLER>" + teller + "</TELLER><ACCOUNT>" + account
-                + "</ACCOUNT><CUDATE>0101</CUDATE><DocumentType>RCPT</DocumentType><SEQUENCE>3</SEQUENCE></Receipt>" );
+                + "</ACCOUNT><CUDATE>0101</CUDATE>" + ( typed ? "<DocumentType>RCPT</DocumentType>" : "" ) + "<SEQUENCE>3</SEQUENCE></Receipt>" );
         }
 
         string[] Archived( string folder )
@@ -80,8 +80,10 @@ namespace FileWatcher
             Assert.Equal( new[] { "R1.log", "R1.pdf", "R1.rej", "R1.txt", "R1.xml" }, Archived( "R1.0" ) );
             Assert.Equal( "T1,A9,0101,RCPT,3@" + watch + "R1.pdf", File.ReadAllText( archive + "R1.0/R1.txt" ).Trim() );
             Assert.Equal( "", File.ReadAllText( archive + "R1.0/R1.rej" ) );
-            Drop( "R1" );
+            // The second scan has no document type: its field stays empty and the line is rejected.
+            Drop( "R1", typed: false );
             Assert.Equal( 5, Archived( "R1.1" ).Length );
+            Assert.StartsWith( "T1,A9,0101,,3@", File.ReadAllText( archive + "R1.1/R1.rej" ) );
             Assert.Empty( Directory.GetFiles( watch ) );
         }
 
