@@ -157,9 +157,9 @@ namespace FileWatcher
             Assert.True( Ui.Pump( () => Item( "delayCountDownLabel" ).Text == "1s" ) );
             RichTextBox output = Ui.Get<RichTextBox>( group, "richTextBox1" );
             Assert.True( Ui.Pump( () => Runs == 1 ) );
-            // The tip shows on the main window's thread, and closes by itself.
+            // The tip shows on the main window's thread, and closes by itself (Mono keeps it 10 s at least).
             Assert.True( Ui.Pump( () => Application.OpenForms.Cast<Form>().Any( tip => tip.Text.StartsWith( "Finished running" ) ) ) );
-            Assert.True( Ui.Pump( () => !Application.OpenForms.Cast<Form>().Any( tip => tip.Text.StartsWith( "Finished running" ) ) ) );
+            Assert.True( Ui.Pump( () => !Application.OpenForms.Cast<Form>().Any( tip => tip.Text.StartsWith( "Finished running" ) ), 20000 ) );
             Assert.Contains( "changed " + Path.Combine( folder, "a.txt" ) + "\n", output.Text );
             Assert.Contains( "changed " + Path.Combine( folder, "b.txt" ) + "\n", output.Text );
             Assert.DoesNotContain( "c.log", output.Text );
