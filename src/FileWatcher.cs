@@ -127,17 +127,7 @@ namespace FileWatcher
             // it. Pressing Start reads them again from the folder it watches.
             if (DirectoryExist(PathToWatch))
             {
-                // Directory.GetFiles already returns full paths, so Path.Combine returns the file
-                // path unchanged.
-                string[] Files = Directory.GetFiles(PathToWatch,"*.cpt");
-                foreach (string file in Files)
-                {
-                    string fullPath = Path.Combine(PathToWatch, file);
-                    // Add throws on a duplicate key, which is safe here only because names within
-                    // one folder are unique.
-                    SharedValues.Add(Path.GetFileName(file), ReadFileValue(fullPath));
-
-                } 
+                ReadFolderValues();
             } 
             else
             {
@@ -207,11 +197,7 @@ namespace FileWatcher
 				MyWatcher.Path = PathToWatch;
 				MyWatcher.IncludeSubdirectories = false;
 				MyWatcher.Filter = "*.cpt";
-				SharedValues.Clear();
-				foreach (string file in Directory.GetFiles(PathToWatch, "*.cpt"))
-				{
-					SharedValues.Add(Path.GetFileName(file), ReadFileValue(file));
-				}
+				ReadFolderValues();
 				MyWatcher.EnableRaisingEvents = true;
 				WriteEvent("FileWatcherFile is: " + tbPathToWatch.Text);				
 			}
@@ -224,6 +210,25 @@ namespace FileWatcher
 			}
 		}
 		
+        /// <summary>
+        /// Replaces the values held with those of the .cpt files in PathToWatch.
+        /// </summary>
+        private void ReadFolderValues()
+        {
+            SharedValues.Clear();
+            // Directory.GetFiles already returns full paths, so Path.Combine returns the file
+            // path unchanged.
+            string[] Files = Directory.GetFiles(PathToWatch,"*.cpt");
+            foreach (string file in Files)
+            {
+                string fullPath = Path.Combine(PathToWatch, file);
+                // Add throws on a duplicate key, which is safe here only because names within
+                // one folder are unique.
+                SharedValues.Add(Path.GetFileName(file), ReadFileValue(fullPath));
+
+            } 
+        }
+
         private bool DirectoryExist(string DirPath)
         {
             if(Directory.Exists(DirPath))
