@@ -91,8 +91,8 @@ namespace FileWatcher
             {
                 Assert.False( Ui.Get<Button>( watcher, "bnStartWatcher" ).Enabled );
                 WriteValue( "a.cpt", "12" );
-                Assert.True( Ui.Pump( () => File.ReadAllText( eventsLog ).Contains( "a.cpt: Modified-Value= [12]Old-Value= [10]" ) ) );
-                Assert.DoesNotContain( "ERROR", File.ReadAllText( eventsLog ) );
+                Assert.True( Ui.Pump( () => Ui.ReadText( eventsLog ).Contains( "a.cpt: Modified-Value= [12]Old-Value= [10]" ) ) );
+                Assert.DoesNotContain( "ERROR", Ui.ReadText( eventsLog ) );
                 watcher.MyWatcher.EnableRaisingEvents = false;
             }
         }
@@ -104,6 +104,7 @@ namespace FileWatcher
             {
                 WriteValue( "a.cpt", "9" );
                 // Each report waits for its message box, shown on the watcher's thread, to close.
+                // Meanwhile this thread handles no messages.
                 var messages = new List<Form>();
                 Assert.True( Ui.Pump( () =>
                 {
@@ -112,8 +113,8 @@ namespace FileWatcher
                         messages.Add( message );
                         message.BeginInvoke( (MethodInvoker)message.Close );
                     }
-                    return File.ReadAllText( eventsLog ).Contains( "a.cpt: ERROR new value too low Modified-Value= [9] Old-Value= [10]" );
-                } ) );
+                    return Ui.ReadText( eventsLog ).Contains( "a.cpt: ERROR new value too low Modified-Value= [9] Old-Value= [10]" );
+                }, 10000, false ) );
                 watcher.MyWatcher.EnableRaisingEvents = false;
                 Assert.NotEmpty( messages );
             }

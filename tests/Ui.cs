@@ -17,14 +17,17 @@ namespace FileWatcher
     static class Ui
     {
         /// <summary>
-        /// Handles window messages until the condition holds, for ten seconds at most.
+        /// Handles window messages until the condition holds, for ten seconds at most. Without
+        /// handleMessages this thread only waits: Mono's X calls from this thread and from a
+        /// message box's own thread at once can crash the process.
         /// </summary>
-        public static bool Pump( Func<bool> condition, int milliseconds = 10000 )
+        public static bool Pump( Func<bool> condition, int milliseconds = 10000, bool handleMessages = true )
         {
             DateTime end = DateTime.Now.AddMilliseconds( milliseconds );
             while( !condition() && DateTime.Now < end )
             {
-                Application.DoEvents();
+                if( handleMessages )
+                    Application.DoEvents();
                 Thread.Sleep( 20 );
             }
             return condition();
@@ -109,7 +112,17 @@ namespace FileWatcher
         /// </summary>
         public static string ReadAll( string folder )
         {
-            return string.Concat( Directory.GetFiles( folder, "*", SearchOption.AllDirectories ).Select( File.ReadAllText ) );
+            return string.Concat( Directory.GetFiles( folder, "*", SearchOption.AllDirectories ).Select( ReadText ) );
+        }
+
+        /// <summary>
+        /// The file's text, read without shutting out a program that writes it meanwhile: Mono
+        /// refuses a writer while File.ReadAllText holds the file.
+        /// </summary>
+        public static string ReadText( string path )
+        {
+            using( StreamReader reader = new StreamReader( new FileStream( path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete ) ) )
+                return reader.ReadToEnd();
         }
     }
 }
