@@ -10,10 +10,23 @@ namespace FileWatcher
     {
         private DateTime m_StartTime = DateTime.Now;
 
+        /// <summary>
+        /// Enabling starts the timer as Start does, and FileGroupTab enables it before it calls Start.
+        /// </summary>
+        public new bool Enabled
+        {
+            get { return base.Enabled; }
+            set
+            {
+                if( value && !base.Enabled )
+                    m_StartTime = DateTime.Now;
+                base.Enabled = value;
+            }
+        }
+
         public new void Start()
         {
-            m_StartTime = DateTime.Now;
-            base.Start();
+            Enabled = true;
         }
 
         public TimeSpan TimeRemaining
