@@ -361,6 +361,7 @@ namespace FileWatcher
 
             myProcess.StartInfo.Arguments = "\"" + GetScriptAbsolutePath() + "\"";
             myProcess.Start();
+            myProcess.Dispose();
         }
 
         private void FileExtensionsToolBox_TextChanged( object sender, EventArgs e )
@@ -492,8 +493,9 @@ namespace FileWatcher
             var executableFile = new FileInfo( Application.ExecutablePath );
             var exeDir = executableFile.DirectoryName;
             var modifiedFile = Path.Combine( exeDir, e.FullPath );
-            if( !m_UpdatedFiles.Contains( modifiedFile ) ) 
-                m_UpdatedFiles.Add( modifiedFile );
+            lock( m_UpdatedFiles )
+                if( !m_UpdatedFiles.Contains( modifiedFile ) ) 
+                    m_UpdatedFiles.Add( modifiedFile );
         }
 
         private void scriptPathTextBox_TextChanged( object sender, EventArgs e )
@@ -564,18 +566,27 @@ namespace FileWatcher
 
             Form1.Instance.BeginInvoke( (MethodInvoker)( () => Form1.Instance.notifyIcon1.ShowBalloonTip( 1000, "Script Running", "Running '" + ScriptPath + "'", System.Windows.Forms.ToolTipIcon.Info ) ) );
 
-            var runImport = pyScope.GetVariable<Func<List<string>, bool>>( "process_updated_files" );
+            // the files changed from here on go to the next run
+            List<string> updatedFiles;
+            lock( m_UpdatedFiles )
+            {
+                updatedFiles = new List<string>( m_UpdatedFiles );
+                m_UpdatedFiles.Clear();
+            }
 
             // call our function
             try
             {
-                runImport( m_UpdatedFiles );
-                m_UpdatedFiles.Clear();
+                var runImport = pyScope.GetVariable<Func<List<string>, bool>>( "process_updated_files" );
+                runImport( updatedFiles );
                 Logger.Log( "Just finished running '" + ScriptPath + "'" );
                 Form1.Instance.BeginInvoke( (MethodInvoker)( () => Form1.Instance.notifyIcon1.ShowBalloonTip( 500, "Script Ran", "Finished running '" + ScriptPath + "'", System.Windows.Forms.ToolTipIcon.Info ) ) );
             }
             catch( Exception exc )
             {
+                // keep the files for the next run
+                lock( m_UpdatedFiles )
+                    m_UpdatedFiles.InsertRange( 0, updatedFiles.Except( m_UpdatedFiles ).ToList() );
                 Logger.LogError( "'" + ScriptPath + "' finished running with errors" );
                 Form1.Instance.BeginInvoke( (MethodInvoker)( () => Form1.Instance.notifyIcon1.ShowBalloonTip( 500, "Script Error", "'" + ScriptPath + "' finished running with errors", System.Windows.Forms.ToolTipIcon.Error ) ) );
                 if( exc is IronPython.Runtime.Exceptions.ImportException )
@@ -632,6 +643,10 @@ namespace FileWatcher
 
         bool SetInterval()
         {
+            // the toolbar may only be touched on its own thread
+            if( this.toolStrip.InvokeRequired )
+                return (bool)this.Invoke( new Func<bool>( SetInterval ) );
+
             if( m_Timer.Enabled )
                 return false;
 
@@ -643,7 +658,7 @@ namespace FileWatcher
             {
                 int dur = 0;
 
-                var list = toolStripTextBox1.Text.Split( ' ' );
+                var list = from Match unit in Regex.Matches( toolStripTextBox1.Text, @"\d+(ms|s|m|h)" ) select unit.Value;
                 foreach( var item in list )
                 {
                     if( item.Length == 0 )

@@ -142,11 +142,12 @@ namespace FileWatcher
 			string executingPath = Application.StartupPath;
 
 			//Uses XmlTextReader
+			XmlTextReader reader = null;
             try
             {
                 // If the file is missing or unreadable, the catch leaves PathToWatch null, and
                 // Directory.Exists(null) returns false.
-                XmlTextReader reader = new XmlTextReader(executingPath + "\\config.xml");
+                reader = new XmlTextReader(executingPath + "\\config.xml");
                 // No DTDs or external entities are fetched while reading the config.
                 reader.XmlResolver = null;
                 while (reader.Read())
@@ -158,10 +159,14 @@ namespace FileWatcher
                         PathToWatch = reader.ReadElementString();
                     }
                 }
-                reader.Close();
             }
             catch
             {
+            }
+            finally
+            {
+                if (reader != null)
+                    reader.Close();
             }
 		}
 
@@ -189,9 +194,9 @@ namespace FileWatcher
 		private void StartWatcher()
 		{
             // Any text containing the platform's directory separator (the backslash on Windows) is
-            // accepted as a path. If the folder does not exist, setting Path throws.
+            // accepted as a path, if the folder exists.
             int pos = tbPathToWatch.Text.LastIndexOf(Path.DirectorySeparatorChar);
-			if (pos != -1)
+			if (pos != -1 && DirectoryExist(tbPathToWatch.Text))
 			{
 				PathToWatch = tbPathToWatch.Text;
 				MyWatcher.Path = PathToWatch;
@@ -203,10 +208,10 @@ namespace FileWatcher
 			}
 			else
 			{
-				// Without a separator, watching is turned off. The Start button stays disabled
-				// anyway, so a restart is needed to try again.
+				// Otherwise watching is turned off, and Start is enabled again to try another path.
 				PathToWatch = "";
 				MyWatcher.EnableRaisingEvents = false;
+				bnStartWatcher.Enabled = true;
 			}
 		}
 		
@@ -265,9 +270,9 @@ namespace FileWatcher
             string Value = "";
             bool FileReadSucces = false;
 
-            // Retries every 100 ms until the read succeeds, because the writer may still hold the
-            // file open when the change event fires. If the file stays locked, this loops forever
-            // on the watcher thread.
+            // Retries every 100 ms until the read succeeds or the file is gone, because the writer
+            // may still hold the file open when the change event fires. If the file stays locked,
+            // this loops forever on the watcher thread.
             do
             {
             	try
@@ -291,7 +296,7 @@ namespace FileWatcher
             	}
             	 
        			
-      		} while (!FileReadSucces);
+      		} while (!FileReadSucces && CheckFileExist(FilePath));
       		
             return Value;            
         }

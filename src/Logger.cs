@@ -73,16 +73,23 @@ namespace FileWatcher
 
         public void LogLine(string str)
         {
-            // "R" gives the RFC1123 form and appends "GMT" without converting local time. The
-            // stamp and the text are two separate writes, so output from other threads can land
-            // between them.
-            Print(DateTime.Now.ToString("R") + " ", Color.Maroon);
+            // "R" gives the RFC1123 form, which is in GMT. The stamp and the text are written
+            // together on the box's thread, so output from other threads cannot land between them.
+            if(Form1.Instance.textBox2.InvokeRequired){
+                Form1.Instance.textBox2.Invoke(new Action<string>(LogLine), str);
+                return;
+            }
+            Print(DateTime.UtcNow.ToString("R") + " ", Color.Maroon);
             PrintLine(str);
         }
 
         public void LogErrorLine(string str)
         {
-            Print(DateTime.Now.ToString("R") + " ", Color.Maroon);
+            if(Form1.Instance.textBox2.InvokeRequired){
+                Form1.Instance.textBox2.Invoke(new Action<string>(LogErrorLine), str);
+                return;
+            }
+            Print(DateTime.UtcNow.ToString("R") + " ", Color.Maroon);
             PrintLine(str, Color.Red);
         }
 

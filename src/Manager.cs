@@ -55,7 +55,7 @@ namespace FileWatcher
 			eLog.Source = "FileWatcher";
             // watchPath is joined to file names by plain concatenation throughout, so it must end
             // with a backslash, as the registry defaults do.
-            label1.Text = string.Format("Started at " + System.DateTime.Now.ToShortTimeString() + " " + System.DateTime.Now.ToShortDateString() + "\nIdle - watching " + watchPath);
+            label1.Text = "Started at " + System.DateTime.Now.ToShortTimeString() + " " + System.DateTime.Now.ToShortDateString() + "\nIdle - watching " + watchPath;
             try
             {
                 // An unusable path throws here, and the watcher is then switched off so that no
@@ -253,7 +253,7 @@ namespace FileWatcher
 				else
 				{
 					button1.Enabled = false;
-					label1.Text = string.Format("Starting.  Watchpath - " + watchPath);
+					label1.Text = "Starting.  Watchpath - " + watchPath;
 					// Registry values are read again on every start, so edits made while stopped
 					// take effect without restarting the program.
 					loadRegistry();
@@ -261,12 +261,14 @@ namespace FileWatcher
 					fsw.EnableRaisingEvents = true;
 					button1.Text = "Stop";
 					button1.Enabled = true;
-					label1.Text = string.Format("Started at " + System.DateTime.Now.ToShortTimeString() + " " + System.DateTime.Now.ToShortDateString() + "\nIdle - watching " + watchPath);
+					label1.Text = "Started at " + System.DateTime.Now.ToShortTimeString() + " " + System.DateTime.Now.ToShortDateString() + "\nIdle - watching " + watchPath;
 				}
 			}
 			catch (System.Exception exc)
 			{
 				logEntry(string.Format("Error: {0}\n\nReceipt ID: {1}", exc.ToString(), xmlDoc));
+				// Start can be pressed again once the settings are mended.
+				button1.Enabled = true;
 			}			
 		}
 
@@ -300,7 +302,7 @@ namespace FileWatcher
 		/// </summary>
 		protected void created(object sender, FileSystemEventArgs e)
 		{
-			label1.Text = string.Format("File created -  " + e.FullPath);
+			label1.Text = "File created -  " + e.FullPath;
 
 			if (e.Name.EndsWith(".xml"))
 			{
@@ -334,20 +336,23 @@ namespace FileWatcher
 					{
 						// The index is one line, for example "T1,A9,0101,RCPT,3@C:\Images\R1.pdf",
 						// where the PDF path follows the "@".
-						System.IO.StreamWriter nIndex = System.IO.File.CreateText(string.Format(watchPath + xmlDoc + ".txt"));
-						nIndex.WriteLine("{0},{1},{2},{3},{4}@{5}", xmlTeller, xmlAccount, xmlDate, xmlDocType, xmlSeq, string.Format(watchPath + xmlDoc + ".pdf"));
+						System.IO.StreamWriter nIndex = System.IO.File.CreateText(watchPath + xmlDoc + ".txt");
+						nIndex.WriteLine("{0},{1},{2},{3},{4}@{5}", xmlTeller, xmlAccount, xmlDate, xmlDocType, xmlSeq, watchPath + xmlDoc + ".pdf");
 						nIndex.Close();
-						// This waits with no time limit until the PDF named after the document ID
-						// appears.
-						while (System.IO.File.Exists(string.Format(watchPath + xmlDoc + ".pdf")) == false)
+						// This waits up to 30 seconds for the PDF named after the document ID; without
+						// it the receipt stays in watchPath, for Cleanup to resubmit.
+						int waited = 0;
+						while (System.IO.File.Exists(watchPath + xmlDoc + ".pdf") == false)
 						{
+							if ((waited += 250) > 30000)
+								throw new TimeoutException("No PDF for the receipt.");
 							Thread.Sleep(250);
 						}
 						Process OTG = new Process();
-						OTG.StartInfo.FileName = string.Format(exePath + "IndexImageImport.exe");
+						OTG.StartInfo.FileName = exePath + "IndexImageImport.exe";
 						// Each value is quoted and stripped of quotes, so no value can end its own
 						// argument and inject further switches.
-						OTG.StartInfo.Arguments = string.Format("/U " + quoteArg(username) + " /W " + quoteArg(password) + " /A " + quoteArg(appName) + " /S " + quoteArg(specName) + " /F " + quoteArg(watchPath + xmlDoc + ".txt"));
+						OTG.StartInfo.Arguments = "/U " + quoteArg(username) + " /W " + quoteArg(password) + " /A " + quoteArg(appName) + " /S " + quoteArg(specName) + " /F " + quoteArg(watchPath + xmlDoc + ".txt");
 						OTG.Start();
 
 						// 		Wait on the external procedure to complete
@@ -355,6 +360,7 @@ namespace FileWatcher
 						{
 							Thread.Sleep(250);
 						}
+						OTG.Dispose();
 						// This gives the import program a short extra pause after exit before its
 						// files are moved.
 						Thread.Sleep(250);
@@ -369,7 +375,7 @@ namespace FileWatcher
 					return;
 				}
 			}
-			label1.Text = string.Format("Archived " + e.FullPath + "\nIdle - watching " + watchPath);
+			label1.Text = "Archived " + e.FullPath + "\nIdle - watching " + watchPath;
 		}
 
 		private static bool isPlainFileName(string name)
@@ -477,10 +483,10 @@ namespace FileWatcher
 				int i = 0;
 
 				//  Check to see if the file is a reject
-				if (System.IO.File.Exists(string.Format(watchPath + xmlDoc + ".rej")))
+				if (System.IO.File.Exists(watchPath + xmlDoc + ".rej"))
 				{
 					//  If the reject file is not 0 length, mail it to the administrator when mail is enabled.
-					System.IO.FileInfo rFile = new System.IO.FileInfo(string.Format(watchPath + xmlDoc + ".rej"));
+					System.IO.FileInfo rFile = new System.IO.FileInfo(watchPath + xmlDoc + ".rej");
 					// Mail is sent only for a non-empty reject file, and only when mailEnabled is
 					// exactly "1".
 					if (rFile.Length > 0 && mailEnabled == "1")
@@ -489,7 +495,7 @@ namespace FileWatcher
 						string subject = "FileWatcher Error";
 						string body = "There was a problem archiving a receipt with the document ID of " + xmlDoc + ".\n\n";
 
-						using (System.IO.StreamReader sr = System.IO.File.OpenText(string.Format(watchPath + xmlDoc + ".rej")))
+						using (System.IO.StreamReader sr = System.IO.File.OpenText(watchPath + xmlDoc + ".rej"))
 						{
 							string s;
 							while ((s = sr.ReadLine()) != null)
@@ -500,33 +506,41 @@ namespace FileWatcher
 							}
 						}
 
-						System.Web.Mail.SmtpMail.SmtpServer = mailServer;
-						System.Web.Mail.SmtpMail.Send(mailFrom, mailTo, subject, body);
+						try
+						{
+							System.Web.Mail.SmtpMail.SmtpServer = mailServer;
+							System.Web.Mail.SmtpMail.Send(mailFrom, mailTo, subject, body);
+						}
+						catch (System.Exception exc)
+						{
+							// The receipt is archived all the same.
+							logEntry(string.Format("Error: {0}\n\nReceipt ID: {1}", exc.ToString(), xmlDoc));
+						}
 					}
 				}
 
 				//  Find the first free archive directory for the receipt by raising the number appended
 				//  to the receipt ID, to avoid replicating it in the archive.  This typically will occur if a scan is duplicated.
 				//  
-				while (System.IO.Directory.Exists(string.Format(archivePath + xmlDoc + "."  + i + "\\")))
+				while (System.IO.Directory.Exists(archivePath + xmlDoc + "."  + i + "\\"))
 				{
 					i = i + 1;
 				}
 				//  Create a directory with the receiptID
-				System.IO.Directory.CreateDirectory(string.Format(archivePath + xmlDoc + "."  + i + "\\"));
+				System.IO.Directory.CreateDirectory(archivePath + xmlDoc + "."  + i + "\\");
 				//  Move the indexing file to the new directory
-				if (System.IO.File.Exists(string.Format(watchPath + xmlDoc + ".txt")))
-					System.IO.File.Move(string.Format(watchPath + xmlDoc + ".txt"),string.Format(archivePath + xmlDoc + "."  + i + "\\" + xmlDoc + ".txt"));
+				if (System.IO.File.Exists(watchPath + xmlDoc + ".txt"))
+					System.IO.File.Move(watchPath + xmlDoc + ".txt",archivePath + xmlDoc + "."  + i + "\\" + xmlDoc + ".txt");
 				//  Move the log file to the new directory
-				if (System.IO.File.Exists(string.Format(watchPath + xmlDoc + ".log")))
-					System.IO.File.Move(string.Format(watchPath + xmlDoc + ".log"),string.Format(archivePath + xmlDoc + "."  + i + "\\" + xmlDoc + ".log"));
+				if (System.IO.File.Exists(watchPath + xmlDoc + ".log"))
+					System.IO.File.Move(watchPath + xmlDoc + ".log",archivePath + xmlDoc + "."  + i + "\\" + xmlDoc + ".log");
 				//  Move the reject file to the new directory
-				if (System.IO.File.Exists(string.Format(watchPath + xmlDoc + ".rej")))
-					System.IO.File.Move(string.Format(watchPath + xmlDoc + ".rej"),string.Format(archivePath + xmlDoc + "."  + i + "\\" + xmlDoc + ".rej"));
+				if (System.IO.File.Exists(watchPath + xmlDoc + ".rej"))
+					System.IO.File.Move(watchPath + xmlDoc + ".rej",archivePath + xmlDoc + "."  + i + "\\" + xmlDoc + ".rej");
 				//  Move the pdf to the new directory			
-				System.IO.File.Move(string.Format(watchPath + xmlDoc + ".pdf"),string.Format(archivePath + xmlDoc + "."  + i + "\\" + xmlDoc + ".pdf"));
+				System.IO.File.Move(watchPath + xmlDoc + ".pdf",archivePath + xmlDoc + "."  + i + "\\" + xmlDoc + ".pdf");
 				//  Move the xml to the archive directory
-				System.IO.File.Move(e.FullPath,string.Format(archivePath + xmlDoc + "."  + i + "\\" + e.Name));
+				System.IO.File.Move(e.FullPath,archivePath + xmlDoc + "."  + i + "\\" + e.Name);
 			}
 			catch (System.Exception exc)
 			{
@@ -629,7 +643,7 @@ namespace FileWatcher
 		{
 			// temp is a subfolder of watchPath. Only top-level files are moved, and the folder is
 			// removed again at the end, which needs it to be empty.
-			System.IO.Directory.CreateDirectory(string.Format(watchPath + "\\temp\\"));
+			System.IO.Directory.CreateDirectory(watchPath + "\\temp\\");
 
 			System.IO.DirectoryInfo di = new DirectoryInfo(watchPath);
 			System.IO.FileInfo[] files = di.GetFiles();
@@ -638,11 +652,11 @@ namespace FileWatcher
 			{
 				// Moving a file out and back into watchPath raises Created for it again, so
 				// Cleanup resubmits every file in the folder for processing.
-				System.IO.File.Move(string.Format(watchPath + "\\" + file.Name),string.Format(watchPath + "\\temp\\" + file.Name));
-				System.IO.File.Move(string.Format(watchPath + "\\temp\\" + file.Name),string.Format(watchPath + "\\" + file.Name));
+				System.IO.File.Move(watchPath + "\\" + file.Name,watchPath + "\\temp\\" + file.Name);
+				System.IO.File.Move(watchPath + "\\temp\\" + file.Name,watchPath + "\\" + file.Name);
 			}
 
-			System.IO.Directory.Delete(string.Format(watchPath + "\\temp\\"));
+			System.IO.Directory.Delete(watchPath + "\\temp\\");
 
 		}
 	}

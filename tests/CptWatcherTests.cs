@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -97,26 +98,67 @@ namespace FileWatcher
             }
         }
 
+        /// <summary>
+        /// Waits for the report of a lower value in the log. Each report waits for its message box,
+        /// shown on the watcher's thread, to close; meanwhile this thread handles no messages.
+        /// </summary>
+        void AssertReported( FileWatcher watcher, string report )
+        {
+            var messages = new List<Form>();
+            Assert.True( Ui.Pump( () =>
+            {
+                foreach( Form message in Application.OpenForms.Cast<Form>().Where( form => form.Text == "FileWatcher Error" ).Except( messages ).ToList() )
+                {
+                    messages.Add( message );
+                    message.BeginInvoke( (MethodInvoker)message.Close );
+                }
+                return Ui.ReadText( eventsLog ).Contains( "a.cpt: ERROR new value too low " + report );
+            }, 10000, false ), Ui.ReadText( eventsLog ) );
+            watcher.MyWatcher.EnableRaisingEvents = false;
+            Assert.NotEmpty( messages );
+        }
+
         [Fact]
         public void ReportsALowerValue()
         {
             using( FileWatcher watcher = StartWatching() )
             {
                 WriteValue( "a.cpt", "9" );
-                // Each report waits for its message box, shown on the watcher's thread, to close.
-                // Meanwhile this thread handles no messages.
-                var messages = new List<Form>();
-                Assert.True( Ui.Pump( () =>
+                AssertReported( watcher, "Modified-Value= [9] Old-Value= [10]" );
+            }
+        }
+
+        [Fact]
+        public void AFileDeletedWhileItIsReadReadsAsEmpty()
+        {
+            using( FileWatcher watcher = StartWatching() )
+            {
+                // The writer shuts out readers until the file is deleted, by a program outside
+                // Mono's sharing rules.
+                using( FileStream writer = new FileStream( Path.Combine( folder, "a.cpt" ), FileMode.Open, FileAccess.Write, FileShare.None ) )
                 {
-                    foreach( Form message in Application.OpenForms.Cast<Form>().Where( form => form.Text == "FileWatcher Error" ).Except( messages ).ToList() )
-                    {
-                        messages.Add( message );
-                        message.BeginInvoke( (MethodInvoker)message.Close );
-                    }
-                    return Ui.ReadText( eventsLog ).Contains( "a.cpt: ERROR new value too low Modified-Value= [9] Old-Value= [10]" );
-                }, 10000, false ) );
+                    writer.Write( new byte[] { (byte)'9' }, 0, 1 );
+                    writer.Flush();
+                    Ui.Wait( 500 );
+                    Process.Start( "rm", Path.Combine( folder, "a.cpt" ) ).WaitForExit();
+                }
+                AssertReported( watcher, "Modified-Value= [] Old-Value= [10]" );
+            }
+        }
+
+        [Fact]
+        public void StartOnAMissingFolderCanBeRetried()
+        {
+            using( FileWatcher watcher = new FileWatcher() )
+            {
+                watcher.Show();
+                Ui.Get<TextBox>( watcher, "tbPathToWatch" ).Text = Path.Combine( folder, "missing" );
+                Ui.Get<Button>( watcher, "bnStartWatcher" ).PerformClick();
+                Assert.True( Ui.Get<Button>( watcher, "bnStartWatcher" ).Enabled );
+                Ui.Get<TextBox>( watcher, "tbPathToWatch" ).Text = folder;
+                Ui.Get<Button>( watcher, "bnStartWatcher" ).PerformClick();
+                Assert.True( watcher.MyWatcher.EnableRaisingEvents );
                 watcher.MyWatcher.EnableRaisingEvents = false;
-                Assert.NotEmpty( messages );
             }
         }
 

@@ -66,12 +66,12 @@ namespace FileWatcher
             get { return Regex.Matches( form.textBox2.Text, "Just finished running" ).Count; }
         }
 
-        void WatchFolder( string delay )
+        void WatchFolder( string delay, string code = Printer )
         {
             group.Directories = new List<string> { folder };
             group.ExtensionString = "*.txt";
             group.Delay = delay;
-            group.ScriptPath = Script( "good.py", Printer );
+            group.ScriptPath = Script( "good.py", code );
         }
 
         [Fact]
@@ -167,6 +167,16 @@ namespace FileWatcher
         }
 
         [Fact]
+        public void AFileChangedWhileTheScriptRunsGoesToTheNextRun()
+        {
+            // The script changes b.txt as it runs on a.txt.
+            WatchFolder( "2s", "import System\n" + Printer.Replace( "    return", "    if files[0].endswith('a.txt'):\n        System.IO.File.WriteAllText(files[0][:-5] + 'b.txt', 'b')\n        System.Threading.Thread.Sleep(1000)\n    return" ) );
+            Touch( "a.txt" );
+            Assert.True( Ui.Pump( () => Runs == 2, 15000 ) );
+            Assert.Contains( "changed " + Path.Combine( folder, "b.txt" ) + "\n", Ui.Get<RichTextBox>( group, "richTextBox1" ).Text );
+        }
+
+        [Fact]
         public void ABadOrZeroDelayWarns()
         {
             group.Delay = "5x";
@@ -177,6 +187,8 @@ namespace FileWatcher
             group.Delay = "1m 30s";
             Assert.False( Item( "toolStripLabel2" ).Available );
             Assert.Equal( 90000, Ui.Get<TimerPlus>( group, "m_Timer" ).Interval );
+            group.Delay = "2m30s";
+            Assert.Equal( 150000, Ui.Get<TimerPlus>( group, "m_Timer" ).Interval );
         }
 
         [Fact]

@@ -134,6 +134,30 @@ namespace FileWatcher
         }
 
         [Fact]
+        public void AMailErrorOrABraceInTheNameStillArchives()
+        {
+            SetSetting( "mailEnabled", "1" );
+            SetSetting( "mailFrom", "" );
+            SetSetting( "mailTo", "" );
+            Button( "button1" ).PerformClick();
+            Button( "button1" ).PerformClick();
+            Drop( "R{9}", account: "" );
+            Assert.Equal( 5, Archived( "R{9}.0" ).Length );
+            Assert.Contains( "Sending mail to administrator", Ui.ReadAll( eventLog ) );
+        }
+
+        [Fact]
+        public void AReceiptWithoutItsPdfIsLoggedAndTheNextIsProcessed()
+        {
+            File.WriteAllText( watch + "R10.xml", "<Receipt><DOCID>R10</DOCID><TELLER>T1</TELLER></Receipt>" );
+            Ui.Wait( 500 );
+            Drop( "R11" );
+            Assert.True( Ui.Pump( () => Directory.Exists( archive + "R11.0" ), 40000 ) );
+            Assert.Contains( "Receipt ID: R10", Ui.ReadAll( eventLog ) );
+            Assert.True( File.Exists( watch + "R10.xml" ) );
+        }
+
+        [Fact]
         public void StopHoldsReceiptsAndStartReadsTheSettingsAgain()
         {
             Button( "button1" ).PerformClick();
@@ -141,6 +165,10 @@ namespace FileWatcher
             Drop( "R6" );
             Ui.Wait( 1500 );
             Assert.False( Directory.Exists( archive + "R6.0" ) );
+            // A missing watch folder is logged, and Start can be pressed again.
+            SetSetting( "watchPath", watch + "missing/" );
+            Button( "button1" ).PerformClick();
+            Assert.Equal( "Error - review event log.", Status );
             string other = Ui.NewFolder() + "/";
             SetSetting( "watchPath", other );
             Button( "button1" ).PerformClick();
