@@ -81,11 +81,11 @@ namespace FileWatcher
 
         public bool AreExtenionsValid()
         {
-            return regexSpaces.Matches( FileExtensionsToolBox.Text ).Count != 0;
+            return regexExtensions.Matches( FileExtensionsToolBox.Text ).Count != 0;
         }
 
 
-        static Regex regexSpaces = new Regex( @"^([a-zA-Z0-9_]*\*?[a-zA-Z0-9_]*(\.(\*|[a-zA-Z0-9]+))\s?)+$" );
+        static Regex regexExtensions = new Regex( @"^([a-zA-Z0-9_]*\*?[a-zA-Z0-9_]*(\.(\*|[a-zA-Z0-9]+))\s?)+$" );
         static Regex regexMS = new Regex( @"^\d+ms$" );
         static Regex regexS = new Regex( @"^\d+s$" );
         static Regex regexM = new Regex( @"^\d+m$" );
@@ -197,9 +197,9 @@ namespace FileWatcher
         public static string GetPythonDir()
         {
             string IRON_PYTHON_PATH = @"C:\Program Files (x86)\IronPython 2.7";
-            bool isExeIro = Directory.Exists( IRON_PYTHON_PATH );
+            bool isIronPythonInstalled = Directory.Exists( IRON_PYTHON_PATH );
 
-            return isExeIro ? IRON_PYTHON_PATH : new FileInfo( Application.ExecutablePath ).DirectoryName;
+            return isIronPythonInstalled ? IRON_PYTHON_PATH : new FileInfo( Application.ExecutablePath ).DirectoryName;
         }
 
         bool CompileSourceAndExecute()
@@ -366,7 +366,7 @@ namespace FileWatcher
 
         private void FileExtensionsToolBox_TextChanged( object sender, EventArgs e )
         {
-            bool matches = regexSpaces.IsMatch( FileExtensionsToolBox.Text );
+            bool matches = regexExtensions.IsMatch( FileExtensionsToolBox.Text );
             extensionWarning.Visible = !( matches );
 
             UpdateFileWatchers();
@@ -577,8 +577,8 @@ namespace FileWatcher
             // call our function
             try
             {
-                var runImport = pyScope.GetVariable<Func<List<string>, bool>>( "process_updated_files" );
-                runImport( updatedFiles );
+                var processUpdatedFiles = pyScope.GetVariable<Func<List<string>, bool>>( "process_updated_files" );
+                processUpdatedFiles( updatedFiles );
                 Logger.Log( "Just finished running '" + ScriptPath + "'" );
                 Form1.Instance.BeginInvoke( (MethodInvoker)( () => Form1.Instance.notifyIcon1.ShowBalloonTip( 500, "Script Ran", "Finished running '" + ScriptPath + "'", System.Windows.Forms.ToolTipIcon.Info ) ) );
             }

@@ -329,7 +329,7 @@ namespace FileWatcher
             string WriteMessage = "";
         	FileSystemWatcher watcher = (FileSystemWatcher)sender;
         	
-        	string ModifiedFilePath = ReadFileValue(e.FullPath);
+        	string ModifiedFileValue = ReadFileValue(e.FullPath);
 			
 			// A file seen for the first time compares against an empty old value, so any non-empty
 			// new value counts as higher and is accepted.
@@ -340,12 +340,12 @@ namespace FileWatcher
 
 			// A lower value is reported but not stored, so the dictionary keeps the last accepted
 			// value and later writes are still checked against it.
-			if (CompareValue(ModifiedFilePath, CurrentFileValue) < 0)
+			if (CompareValue(ModifiedFileValue, CurrentFileValue) < 0)
 			{
 				
 				WriteMessage = e.Name + ": ";
 				WriteMessage += "ERROR new value too low ";
-				WriteMessage = WriteMessage + "Modified-Value= [" + ModifiedFilePath + "] ";
+				WriteMessage = WriteMessage + "Modified-Value= [" + ModifiedFileValue + "] ";
 				WriteMessage = WriteMessage + "Old-Value= ["+ CurrentFileValue + "]";
 
 				MessageBox.Show(WriteMessage, "FileWatcher Error", MessageBoxButtons.OK, MessageBoxIcon.Error);			
@@ -353,9 +353,9 @@ namespace FileWatcher
 			else
 			{
                 WriteMessage = e.Name + ": ";
-				WriteMessage = WriteMessage + "Modified-Value= [" + ModifiedFilePath + "]";
+				WriteMessage = WriteMessage + "Modified-Value= [" + ModifiedFileValue + "]";
                 WriteMessage = WriteMessage + "Old-Value= [" + CurrentFileValue + "]";
-  				CurrentFileValue = ModifiedFilePath;
+  				CurrentFileValue = ModifiedFileValue;
 			}
 
             //Uppdatera dictionary med senaste ändrade värdet
@@ -446,12 +446,12 @@ namespace FileWatcher
 		
 		private void bnBrowseForFile_Click(object sender, EventArgs e)
 		{	
-			FolderBrowserDialog F = new FolderBrowserDialog();
-			F.SelectedPath = tbPathToWatch.Text;
-			DialogResult result = F.ShowDialog();
+			FolderBrowserDialog folderDialog = new FolderBrowserDialog();
+			folderDialog.SelectedPath = tbPathToWatch.Text;
+			DialogResult result = folderDialog.ShowDialog();
 			if (result== DialogResult.OK)
 			{
-				string FileName = F.SelectedPath;
+				string FileName = folderDialog.SelectedPath;
 				tbPathToWatch.Text = FileName; 
 			}
 		}
