@@ -275,7 +275,7 @@ namespace FileWatcher
             // get our entry point
             try
             {
-                Func<List<string>, bool> runImport = pyScope.GetVariable<Func<List<string>, bool>>( "process_updated_files" );
+                pyScope.GetVariable<Func<List<string>, bool>>( "process_updated_files" );
             }
             catch( MissingMemberException )
             {

@@ -221,15 +221,13 @@ namespace FileWatcher
         private void ReadFolderValues()
         {
             SharedValues.Clear();
-            // Directory.GetFiles already returns full paths, so Path.Combine returns the file
-            // path unchanged.
+            // Directory.GetFiles returns full paths.
             string[] Files = Directory.GetFiles(PathToWatch,"*.cpt");
             foreach (string file in Files)
             {
-                string fullPath = Path.Combine(PathToWatch, file);
                 // Add throws on a duplicate key, which is safe here only because names within
                 // one folder are unique.
-                SharedValues.Add(Path.GetFileName(file), ReadFileValue(fullPath));
+                SharedValues.Add(Path.GetFileName(file), ReadFileValue(file));
 
             } 
         }
@@ -309,7 +307,7 @@ namespace FileWatcher
 			
 			DateTime currDateTime = DateTime.Now;
 			
-			string msgLogEntry = currDateTime.ToLongDateString()+ " ";;
+			string msgLogEntry = currDateTime.ToLongDateString()+ " ";
 							  msgLogEntry +=  currDateTime.ToLongTimeString();
 			
 			// Opened in append mode. Each entry opens and closes the file, so earlier entries
@@ -327,8 +325,6 @@ namespace FileWatcher
         private void fileSystemWatcher1_Changed(object sender, FileSystemEventArgs e)
         {
             string WriteMessage = "";
-        	FileSystemWatcher watcher = (FileSystemWatcher)sender;
-        	
         	string ModifiedFileValue = ReadFileValue(e.FullPath);
 			
 			// A file seen for the first time compares against an empty old value, so any non-empty
@@ -451,8 +447,7 @@ namespace FileWatcher
 			DialogResult result = folderDialog.ShowDialog();
 			if (result== DialogResult.OK)
 			{
-				string FileName = folderDialog.SelectedPath;
-				tbPathToWatch.Text = FileName; 
+				tbPathToWatch.Text = folderDialog.SelectedPath;
 			}
 		}
 
