@@ -661,9 +661,6 @@ namespace FileWatcher
                 var list = from Match unit in Regex.Matches( toolStripTextBox1.Text, @"\d+(ms|s|m|h)" ) select unit.Value;
                 foreach( var item in list )
                 {
-                    if( item.Length == 0 )
-                        continue;
-
                     if( regexMS.IsMatch( item ) )
                         dur += Convert.ToInt32( Regex.Match( item, @"\d+" ).Value );
                     else
